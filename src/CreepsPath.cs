@@ -78,8 +78,6 @@ public class CreepsPath : MonoBehaviour {
 
 			GameObject curPiece = null;
 			GameTile.Direction curDir = pathDirections [i];
-			// The last step always sees eInvalid as next, so only a horizontal last step matches a
-			// piece here.
 			GameTile.Direction nextDir = (i < pathDirections.Count - 1) ? pathDirections [i + 1] : GameTile.Direction.eInvalid;
 
 			// These are separate ifs. A pair that matches none places no tile and writes no
@@ -140,7 +138,9 @@ public class CreepsPath : MonoBehaviour {
 			}
 
 			if ((curDir == GameTile.Direction.eUp && nextDir == GameTile.Direction.eUp) ||
-			    (curDir == GameTile.Direction.eDown && nextDir == GameTile.Direction.eDown)) {
+			    (curDir == GameTile.Direction.eDown && nextDir == GameTile.Direction.eDown) ||
+			    (curDir == GameTile.Direction.eUp && nextDir == GameTile.Direction.eInvalid) ||
+			    (curDir == GameTile.Direction.eDown && nextDir == GameTile.Direction.eInvalid)) {
 				curPiece = roadTilePrefabs [(int)RoadTile.eNS];
 
 				blockRight = true;

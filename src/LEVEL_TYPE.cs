@@ -1,0 +1,4 @@
+public enum LEVEL_TYPE {
+	LEVEL_TYPE_NORMAL = 0,
+	LEVEL_TYPE_ENDLESS,
+};
