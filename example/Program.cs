@@ -12,8 +12,8 @@ public static class Program {
 		System.Console.WriteLine("  " + what + ": " + value);
 	}
 
-	static string Cell (GameObject tile) {
-		Vector3 p = tile.transform.parent.localPosition;
+	static string Cell (Transform cell) {
+		Vector3 p = cell.localPosition;
 		return "(" + (p.x / 0.5f) + "," + (p.y / 0.5f) + ")";
 	}
 
@@ -21,7 +21,7 @@ public static class Program {
 		foreach (GameObject tile in tiles) {
 			GameTile cell = tile.transform.parent.GetComponent<GameTile>();
 			string blocked = (cell.blockUp ? " up" : "") + (cell.blockDown ? " down" : "") + (cell.blockLeft ? " left" : "") + (cell.blockRight ? " right" : "");
-			Print(what, tile.name + " on " + Cell(tile) + ", blocked:" + blocked);
+			Print(what, tile.name + " on " + Cell(tile.transform.parent) + ", blocked:" + blocked);
 		}
 	}
 
@@ -104,7 +104,7 @@ public static class Program {
 		Print("spawn", "(" + gameManager.spawnX + "," + gameManager.spawnY + ") " + gameManager.spawnDirection + ", dest (" + gameManager.destX + "," + gameManager.destY + ") " + gameManager.destDirection);
 		string route = "";
 		foreach (GameObject cell in gameManager.creepsRoute) {
-			route += " (" + (cell.transform.localPosition.x / 0.5f) + "," + (cell.transform.localPosition.y / 0.5f) + ")";
+			route += " " + Cell(cell.transform);
 		}
 		Print("creeps' route", route);
 		foreach (CreepsOpenPath openPath in gameManager.creepsOpenPaths) {
