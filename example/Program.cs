@@ -52,16 +52,12 @@ public static class Program {
 		Print("closed; balance", Creeps1FileIO.GetGoldSparks() + ", collected " + PlayerPrefs.GetInt("CookiesCollected") + ", shown: " + popup.gameObject.activeSelf);
 	}
 
-	static MotherBrain_LevelSelect LevelSelect () {
-		return GameObject.Find("_MotherBrain_LevelSelect").GetComponent<MotherBrain_LevelSelect>();
-	}
-
 	public static void Main () {
 		System.Console.WriteLine("== Level select, balance 0");
 		GameObject paymentManager;
 		BuyLevelPackDialog dialog = Scenes.LevelSelectScene(150, out paymentManager);
 		Engine.RunFrame(frameTime);
-		MotherBrain_LevelSelect motherBrain = LevelSelect();
+		MotherBrain_LevelSelect motherBrain = Scenes.LevelSelect();
 		Print("gold sparks text", motherBrain.goldSparksText.text);
 		Print("rewarded ad for default", HZIncentivizedAd.isAvailable("default"));
 		PrintPreview("preview road", motherBrain.previewCreepsPath.roadTiles);
@@ -150,6 +146,6 @@ public static class Program {
 		System.Console.WriteLine("-- tap: buy with gold sparks");
 		dialog.gameObject.SendMessage("BuyLevelPackWithGoldSparks");
 		PrintDialog(dialog);
-		Print("gold sparks text", LevelSelect().goldSparksText.text + ", level_pack bought: " + (PlayerPrefs.GetInt("level_pack") == 1));
+		Print("gold sparks text", Scenes.LevelSelect().goldSparksText.text + ", level_pack bought: " + (PlayerPrefs.GetInt("level_pack") == 1));
 	}
 }

@@ -99,6 +99,10 @@ public static class Scenes {
 		return popup;
 	}
 
+	public static MotherBrain_LevelSelect LevelSelect () {
+		return GameObject.Find("_MotherBrain_LevelSelect").GetComponent<MotherBrain_LevelSelect>();
+	}
+
 	/// <summary>
 	/// The level-select scene with its preview and the buy dialog for the first level pack. The
 	/// payment manager is left inactive: activating it lets the store connect.

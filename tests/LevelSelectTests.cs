@@ -15,10 +15,6 @@ public class LevelSelectTests : SceneTest {
 		Engine.RunFrame(0.05f);
 	}
 
-	static MotherBrain_LevelSelect MotherBrain () {
-		return GameObject.Find("_MotherBrain_LevelSelect").GetComponent<MotherBrain_LevelSelect>();
-	}
-
 	[Fact]
 	public void ShowsPlaceholderPricesUntilTheStoreIsConnected () {
 		BuyLevelPackDialog dialog = LevelSelect(12500);
@@ -37,7 +33,7 @@ public class LevelSelectTests : SceneTest {
 		Assert.Equal(0, Creeps1FileIO.GetGoldSparks());
 		Assert.Equal(1, PlayerPrefs.GetInt("level_pack"));
 		Assert.False(dialog.gameObject.activeSelf);
-		Assert.Equal("0", MotherBrain().goldSparksText.text);
+		Assert.Equal("0", Scenes.LevelSelect().goldSparksText.text);
 		Assert.Contains("FlurryAgent: Unlock_Lev [SKU, level_pack]", console.ToString());
 		Assert.Contains("UnityAnalytics: Unlock_Lev [SKU, level_pack]", console.ToString());
 	}
@@ -48,7 +44,7 @@ public class LevelSelectTests : SceneTest {
 		BuyLevelPackDialog dialog = LevelSelect(150);
 		dialog.gameObject.SendMessage("BuyLevelPackWithGoldSparks");
 
-		Assert.True(MotherBrain().getMoreGoldSparksDialog.activeSelf);
+		Assert.True(Scenes.LevelSelect().getMoreGoldSparksDialog.activeSelf);
 		Assert.Equal(149, Creeps1FileIO.GetGoldSparks());
 		Assert.Equal(0, PlayerPrefs.GetInt("level_pack"));
 		Assert.True(dialog.gameObject.activeSelf);
@@ -87,7 +83,7 @@ public class LevelSelectTests : SceneTest {
 	[Fact]
 	public void LaysThePreviewWithPooledTiles () {
 		LevelSelect(150);
-		MotherBrain_LevelSelect motherBrain = MotherBrain();
+		MotherBrain_LevelSelect motherBrain = Scenes.LevelSelect();
 		CreepsPath road = motherBrain.previewCreepsPath;
 		CreepsOpenPath openPath = motherBrain.previewCreepsOpenPaths[0];
 
