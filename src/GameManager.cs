@@ -29,9 +29,10 @@ public class GameManager : MonoBehaviour {
 		theMap = new GameObject[12, 8];
 		for (int i = 0; i < 12; ++i) {
 			for (int j = 0; j < 8; ++j) {
-				theMap[i, j] = (GameObject)Instantiate(tilePrefab);
-				theMap[i, j].transform.parent = transform;
-				theMap[i, j].transform.localPosition = new Vector3(i * 0.5f, j * 0.5f, 0);
+				GameObject cell = (GameObject)Instantiate(tilePrefab);
+				cell.transform.parent = transform;
+				cell.transform.localPosition = new Vector3(i * 0.5f, j * 0.5f, 0);
+				theMap[i, j] = cell;
 			}
 		}
 
