@@ -43,7 +43,7 @@ public class FancyBed : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (jumping) {
-			transform.Translate (0, currentSpeed * Time2.deltaTime, 0);
+			transform.Translate (0, currentSpeed * Time.deltaTime, 0);
 			// Snaps back to the start height, so a landing never ends below it.
 			if (transform.position.y < startingHeight) {
 				Vector3 p = transform.position;
@@ -52,7 +52,7 @@ public class FancyBed : MonoBehaviour {
 				jumping = false;
 			}
 			else {
-				currentSpeed -= gravity * Time2.deltaTime;
+				currentSpeed -= gravity * Time.deltaTime;
 			}	
 		}
 	}
