@@ -36,7 +36,7 @@ public class FancyBed : MonoBehaviour {
 
 		for (int i = 0; i < petSprites.Length; ++i) {
 			// Pet index i is shown when selectedPet is i+1, so a selectedPet of 0 shows none.
-			petSprites[i].gameObject.SetActive(i+1 == (int)GlobalData.selectedPet ? true : false);
+			petSprites[i].gameObject.SetActive(i+1 == GlobalData.selectedPet);
 		}
 	}
 
